@@ -27,8 +27,10 @@ public abstract class Engine
 		Console.SetOut (output);
 	}
 
+	// Returns what this start printed.
 	protected string Run (string scene, params string[] commands)
 	{
+		output.GetStringBuilder ().Clear ();
 		Program.Start (scene);
 		Step (commands);
 		return output.ToString ();
