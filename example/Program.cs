@@ -91,28 +91,38 @@ public static class Program
 		return o;
 	}
 
-	// Builds the scene as its scene file would, naming each object after the field that holds it.
+	// Builds the scene as its scene file would, naming each object after the field that holds it; any other name is an empty game level.
 	static void Build (string scene)
 	{
 		var before = GameObject.sceneObjects.Count;
-		if (scene == "Menu")
+		switch (scene)
 		{
-			var menu = Add ("Menu").AddComponent<Menu> ();
-			menu.coin = Add ("coin").AddComponent<Text> ();
-			menu.mainPanel = Add ("mainPanel");
-			menu.storePanel = Add ("storePanel", false);
-			menu.settingsPanel = Add ("settingsPanel", false);
-			menu.exitPanel = Add ("exitPanel", false);
-			menu.btn = Add ("btn").AddComponent<Toggle> ();
-			menu.tilt = Add ("tilt").AddComponent<Toggle> ();
-			menu.soundON = Add ("soundON").AddComponent<Toggle> ();
-			menu.soundOFF = Add ("soundOFF").AddComponent<Toggle> ();
-			menu.adImage = Add ("adImage", false).AddComponent<Image> ();
-			menu.adImageExit = Add ("adImageExit").AddComponent<Image> ();
-			menu.thisgame = "ThisGame";
-			menu.sound = new GameObject ("Music") { tag = "Music" };
-			menu.sound.AddComponent<AudioSource> ();
-			menu.sound.AddComponent<Music> ().music = new AudioClip { name = "music" };
+			case "Menu":
+				var menu = Add ("Menu").AddComponent<Menu> ();
+				menu.coin = Add ("coin").AddComponent<Text> ();
+				menu.mainPanel = Add ("mainPanel");
+				menu.storePanel = Add ("storePanel", false);
+				menu.settingsPanel = Add ("settingsPanel", false);
+				menu.exitPanel = Add ("exitPanel", false);
+				menu.btn = Add ("btn").AddComponent<Toggle> ();
+				menu.tilt = Add ("tilt").AddComponent<Toggle> ();
+				menu.soundON = Add ("soundON").AddComponent<Toggle> ();
+				menu.soundOFF = Add ("soundOFF").AddComponent<Toggle> ();
+				menu.adImage = Add ("adImage", false).AddComponent<Image> ();
+				menu.adImageExit = Add ("adImageExit").AddComponent<Image> ();
+				menu.thisgame = "ThisGame";
+				menu.sound = new GameObject ("Music") { tag = "Music" };
+				menu.sound.AddComponent<AudioSource> ();
+				menu.sound.AddComponent<Music> ().music = new AudioClip { name = "music" };
+				break;
+			case "LevelSelect":
+				Add ("LevelSelect").AddComponent<LevelSelect> ().unlockPanel = Add ("unlockPanel", false);
+				break;
+			case "Loading":
+				var loading = Add ("Loading").AddComponent<Loading> ();
+				loading.currentImage = Add ("currentImage").AddComponent<Image> ();
+				loading.loadingImages = new[] { new Sprite { name = "loading1" }, new Sprite { name = "loading2" }, new Sprite { name = "loading3" } };
+				break;
 		}
 		foreach (var o in GameObject.sceneObjects.Skip (before).ToArray ())
 		{
