@@ -69,7 +69,8 @@ public static class Program
 	// Start once before a script's first Update, also for scripts that a Start instantiates.
 	static void Frame ()
 	{
-		for (var fresh = Scripts ().Where (started.Add).ToArray (); fresh.Length > 0; fresh = Scripts ().Where (started.Add).ToArray ())
+		MonoBehaviour[] fresh;
+		while ((fresh = Scripts ().Where (started.Add).ToArray ()).Length > 0)
 		{
 			foreach (var script in fresh)
 			{
