@@ -421,38 +421,38 @@ public class Menu : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Checks to pause music.
+	/// Checks to play music.
 	/// </summary>
 	/// <param name="isChecked">If set to <c>true</c> is checked.</param>
 	public void SetON(bool isChecked)
 	{
 		if (isChecked) 
 		{
-			PlayerPrefs.SetInt ("Sound Settings", 0);
-			AudioListener.pause = true;
+			PlayerPrefs.SetInt ("Sound Settings", 1);
+			AudioListener.pause = false;
 		} 
 		else 
 		{
-			PlayerPrefs.SetInt ("Sound Settings", 1);
-			AudioListener.pause = false;
+			PlayerPrefs.SetInt ("Sound Settings", 0);
+			AudioListener.pause = true;
 		}
 	}
 
 	/// <summary>
-	/// Checks to play music.
+	/// Checks to pause music.
 	/// </summary>
 	/// <param name="isChecked">If set to <c>true</c> is checked.</param>
 	public void SetOFF(bool isChecked)
 	{
 		if (isChecked) 
 		{
-			PlayerPrefs.SetInt("Sound Settings", 1);
-			AudioListener.pause = false;
+			PlayerPrefs.SetInt("Sound Settings", 0);
+			AudioListener.pause = true;
 		}
 		else 
 		{
-			PlayerPrefs.SetInt ("Sound Settings", 0);
-			AudioListener.pause = true;
+			PlayerPrefs.SetInt ("Sound Settings", 1);
+			AudioListener.pause = false;
 		}
 	}
 
@@ -464,11 +464,11 @@ public class Menu : MonoBehaviour
 	{
 		if (isChecked) 
 		{
-			PlayerPrefs.SetInt ("Buttons", 0);
+			PlayerPrefs.SetInt ("Buttons", 1);
 		} 
 		else 
 		{
-			PlayerPrefs.SetInt ("Buttons", 1);
+			PlayerPrefs.SetInt ("Buttons", 0);
 		}
 	}
 
@@ -480,11 +480,11 @@ public class Menu : MonoBehaviour
 	{
 		if (isChecked) 
 		{
-			PlayerPrefs.SetInt ("Tilt", 0);
+			PlayerPrefs.SetInt ("Tilt", 1);
 		} 
 		else 
 		{
-			PlayerPrefs.SetInt ("Tilt", 1);
+			PlayerPrefs.SetInt ("Tilt", 0);
 		}
 	}
 

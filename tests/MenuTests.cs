@@ -59,18 +59,20 @@ public class MenuTests : Engine
 	public void SettingsAreStoredAndShownNextStart ()
 	{
 		Run ("Menu", "SetON true");
-		Assert.True (PlayerPrefs.GetInt ("Sound Settings") == 0 && AudioListener.pause);
+		Assert.True (PlayerPrefs.GetInt ("Sound Settings") == 1 && !AudioListener.pause);
 		Step ("SetON false");
-		Assert.True (PlayerPrefs.GetInt ("Sound Settings") == 1 && !AudioListener.pause);
-		Step ("SetOFF false");
 		Assert.True (PlayerPrefs.GetInt ("Sound Settings") == 0 && AudioListener.pause);
-		Step ("SetOFF true", "SetButtons true", "SetTilt false");
+		Step ("SetOFF false");
 		Assert.True (PlayerPrefs.GetInt ("Sound Settings") == 1 && !AudioListener.pause);
-		Assert.Equal (new[] { 0, 1 }, new[] { PlayerPrefs.GetInt ("Buttons"), PlayerPrefs.GetInt ("Tilt") });
-		Step ("SetButtons false", "SetTilt true", "SetOFF false");
+		Step ("SetOFF true", "SetButtons true", "SetTilt false");
+		Assert.True (PlayerPrefs.GetInt ("Sound Settings") == 0 && AudioListener.pause);
 		Assert.Equal (new[] { 1, 0 }, new[] { PlayerPrefs.GetInt ("Buttons"), PlayerPrefs.GetInt ("Tilt") });
 		Run ("Menu");
 		Assert.True (On ("btn") && !On ("tilt") && On ("soundOFF") && AudioListener.pause);
+		Step ("SetButtons false", "SetTilt true", "SetOFF false", "SetON true");
+		Assert.Equal (new[] { 0, 1 }, new[] { PlayerPrefs.GetInt ("Buttons"), PlayerPrefs.GetInt ("Tilt") });
+		Run ("Menu");
+		Assert.True (!On ("btn") && On ("tilt") && On ("soundON") && !AudioListener.pause);
 	}
 
 	[Fact]
