@@ -219,8 +219,12 @@ public class Menu : MonoBehaviour
 				// Your resource URL approach.
 				WWW adimg = new WWW (wwwReklam.reklamlar [0].image);
 				yield return adimg;
+				if (!string.IsNullOrEmpty (adimg.error))
+				{
+					yield break;
+				}
 
-				// Both flags are set only after the image download has completed.
+				// Both flags are set only after the image download has succeeded.
 				isReady = true;
 				showOwnAd = true;
 
@@ -244,6 +248,10 @@ public class Menu : MonoBehaviour
 				WWW adimg = new WWW (wwwReklam.reklamlar [randomAd].image);
 
 				yield return adimg;
+				if (!string.IsNullOrEmpty (adimg.error))
+				{
+					yield break;
+				}
 
 				isReady = true;
 				showOwnAd = true;
@@ -268,6 +276,10 @@ public class Menu : MonoBehaviour
 				// Your resource URL approach.
 				WWW adimg = new WWW (wwwReklam.reklamlar [0].image);
 				yield return adimg;
+				if (!string.IsNullOrEmpty (adimg.error))
+				{
+					yield break;
+				}
 
 				isReady = true;
 				showOwnAd = true;
@@ -288,6 +300,10 @@ public class Menu : MonoBehaviour
 				WWW adimg = new WWW (wwwReklam.reklamlar [randomAd].image);
 
 				yield return adimg;
+				if (!string.IsNullOrEmpty (adimg.error))
+				{
+					yield break;
+				}
 
 				isReady = true;
 				showOwnAd = true;
