@@ -325,7 +325,7 @@ namespace UnityEngine
 	public class WWW
 	{
 		static readonly HttpClient client = new HttpClient ();
-		public readonly byte[] bytes;
+		readonly byte[] bytes;
 		public readonly string text, error;
 
 		public WWW (string url)
