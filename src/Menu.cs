@@ -242,7 +242,7 @@ public class Menu : MonoBehaviour
 			{
 				// The integer overload excludes the upper bound, so randomAd is 0..quantity-1,
 				// e.g. 0, 1 or 2 for three entries.
-				randomAd =(int) Mathf.Round ((float)Random.Range(0, wwwReklam.quantity));
+				randomAd = Random.Range (0, wwwReklam.quantity);
 
 				// Your resource URL approach.
 				WWW adimg = new WWW (wwwReklam.reklamlar [randomAd].image);
@@ -294,7 +294,7 @@ public class Menu : MonoBehaviour
 			} 
 			else 
 			{
-				randomAd =(int) Mathf.Round ((float)Random.Range(0, wwwReklam.quantity));;
+				randomAd = Random.Range (0, wwwReklam.quantity);
 
 				// Your resource URL approach.
 				WWW adimg = new WWW (wwwReklam.reklamlar [randomAd].image);

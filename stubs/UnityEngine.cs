@@ -272,14 +272,6 @@ namespace UnityEngine
 		}
 	}
 
-	public static class Mathf
-	{
-		public static float Round (float f)
-		{
-			return (float) Math.Round (f);
-		}
-	}
-
 	public struct Vector2
 	{
 		public Vector2 (float x, float y)
