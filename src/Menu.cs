@@ -228,15 +228,15 @@ public class Menu : MonoBehaviour
 				isReady = true;
 				showOwnAd = true;
 
-				Texture2D sprites = adimg.texture;
+				Texture2D texture = adimg.texture;
 
 				// Getting all texture avaibles 
-				Rect rec = new Rect (0, 0, sprites.width, sprites.height);
-				Sprite.Create (sprites, rec, new Vector2 (0, 0), 1);
+				Rect rec = new Rect (0, 0, texture.width, texture.height);
+				Sprite.Create (texture, rec, new Vector2 (0, 0), 1);
 				// Pivot at the bottom-left corner with 0.01 pixels per unit. The same sprite goes
 				// to both ad images.
-				adImage.sprite = Sprite.Create (sprites, rec, new Vector2 (0, 0), 0.01f);
-				adImageExit.sprite = Sprite.Create (sprites, rec, new Vector2 (0, 0), 0.01f);
+				adImage.sprite = Sprite.Create (texture, rec, new Vector2 (0, 0), 0.01f);
+				adImageExit.sprite = Sprite.Create (texture, rec, new Vector2 (0, 0), 0.01f);
 			} 
 			else 
 			{
@@ -256,13 +256,13 @@ public class Menu : MonoBehaviour
 				isReady = true;
 				showOwnAd = true;
 
-				Texture2D sprites = adimg.texture;
+				Texture2D texture = adimg.texture;
 
 				// Getting all texture avaibles 
-				Rect rec = new Rect (0, 0, sprites.width, sprites.height);
-				Sprite.Create (sprites, rec, new Vector2 (0, 0), 1);
-				adImage.sprite = Sprite.Create (sprites, rec, new Vector2 (0, 0), 0.01f);
-				adImageExit.sprite = Sprite.Create (sprites, rec, new Vector2 (0, 0), 0.01f);
+				Rect rec = new Rect (0, 0, texture.width, texture.height);
+				Sprite.Create (texture, rec, new Vector2 (0, 0), 1);
+				adImage.sprite = Sprite.Create (texture, rec, new Vector2 (0, 0), 0.01f);
+				adImageExit.sprite = Sprite.Create (texture, rec, new Vector2 (0, 0), 0.01f);
 			}
 
 			PlayerPrefs.SetInt ("AtTheBegin", 0);
@@ -284,13 +284,13 @@ public class Menu : MonoBehaviour
 				isReady = true;
 				showOwnAd = true;
 
-				Texture2D sprites = adimg.texture;
+				Texture2D texture = adimg.texture;
 
 				// Getting all texture avaibles 
-				Rect rec = new Rect (0, 0, sprites.width, sprites.height);
-				Sprite.Create (sprites, rec, new Vector2 (0, 0), 1);
-				adImage.sprite = Sprite.Create (sprites, rec, new Vector2 (0, 0), 0.01f);
-				adImageExit.sprite = Sprite.Create (sprites, rec, new Vector2 (0, 0), 0.01f);
+				Rect rec = new Rect (0, 0, texture.width, texture.height);
+				Sprite.Create (texture, rec, new Vector2 (0, 0), 1);
+				adImage.sprite = Sprite.Create (texture, rec, new Vector2 (0, 0), 0.01f);
+				adImageExit.sprite = Sprite.Create (texture, rec, new Vector2 (0, 0), 0.01f);
 			} 
 			else 
 			{
@@ -308,13 +308,13 @@ public class Menu : MonoBehaviour
 				isReady = true;
 				showOwnAd = true;
 
-				Texture2D sprites = adimg.texture;
+				Texture2D texture = adimg.texture;
 
 				// Getting all texture avaibles 
-				Rect rec = new Rect (0, 0, sprites.width, sprites.height);
-				Sprite.Create (sprites, rec, new Vector2 (0, 0), 1);
-				adImage.sprite = Sprite.Create (sprites, rec, new Vector2 (0, 0), 0.01f);
-				adImageExit.sprite = Sprite.Create (sprites, rec, new Vector2 (0, 0), 0.01f);
+				Rect rec = new Rect (0, 0, texture.width, texture.height);
+				Sprite.Create (texture, rec, new Vector2 (0, 0), 1);
+				adImage.sprite = Sprite.Create (texture, rec, new Vector2 (0, 0), 0.01f);
+				adImageExit.sprite = Sprite.Create (texture, rec, new Vector2 (0, 0), 0.01f);
 			}
 
 			PlayerPrefs.SetInt ("AtTheBegin", 0);
